@@ -67,7 +67,7 @@ namespace PELVORIO.Entity
 		}
 		internal void SetContentLink(string extension)
 		{
-			string dirname = SystemConfig.Instance().GetSaveItemContentPath()+"\\";
+			string dirname = SystemConfig.Instance().GetSaveItemContentPath()+Path.DirectorySeparatorChar;
 			string num = PELVORIO.Entity.System.Instance().getNumberImages().ToString();
 			
 			Name = num;
@@ -138,9 +138,9 @@ namespace PELVORIO.Entity
 			if (content is String)
 			{
 				FileInfo file = new FileInfo((string)content);
-				if (File.Exists(SystemConfig.Instance().GetSaveItemContentPath() + "\\" + file.Name))
+				if (File.Exists(SystemConfig.Instance().GetSaveItemContentPath() + Path.DirectorySeparatorChar + file.Name))
 				{
-					this.ContentLink = SystemConfig.Instance().GetSaveItemContentPath() + "\\" + file.Name;
+					this.ContentLink = SystemConfig.Instance().GetSaveItemContentPath() + Path.DirectorySeparatorChar + file.Name;
 					TimeCreated = DateTime.Now;
 					this.Name = name;
 				}

@@ -219,7 +219,7 @@ namespace PELVORIO.Entity
 			catch( Exception e)
 			{}
 			this.FileName = filename;
-			string path = SystemConfig.Instance().GetSaveDirectoryPath() + "\\" + SystemConfig.Instance().GetPortfolioDirectoryName() + "\\" + filename;
+			string path = SystemConfig.Instance().GetSaveDirectoryPath() + Path.DirectorySeparatorChar + SystemConfig.Instance().GetPortfolioDirectoryName() + Path.DirectorySeparatorChar + filename;
 			FileStream file = new FileStream(path, FileMode.Create);
 			// open a file to store Items in 
 			global::System.Runtime.Serialization.Formatters.Binary.BinaryFormatter writer = new global::System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
@@ -232,7 +232,7 @@ namespace PELVORIO.Entity
 			try
 			{
 				string path = global::System.Environment.GetFolderPath(global::System.Environment.SpecialFolder.Personal);
-				string file = SystemConfig.Instance().GetSaveDirectoryPath() + "\\" + SystemConfig.Instance().GetPortfolioDirectoryName() + "\\" + filename;
+				string file = SystemConfig.Instance().GetSaveDirectoryPath() + Path.DirectorySeparatorChar + SystemConfig.Instance().GetPortfolioDirectoryName() + Path.DirectorySeparatorChar + filename;
 				FileStream fileStream = new FileStream(file, FileMode.Open);
 				global::System.Runtime.Serialization.Formatters.Binary.BinaryFormatter reader = new global::System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
 				this.Items = (Dictionary<string,Item>) reader.Deserialize(fileStream);

@@ -21,7 +21,7 @@ namespace PELVORIO.Entity
 
         private SystemConfig()
         {
-            this.SaveDirectoryPath = Directory.GetCurrentDirectory() + "\\Data";
+            this.SaveDirectoryPath = Path.Combine(Directory.GetCurrentDirectory(), "Data");
             this.ItemContentDirectoryName = "Images";
             this.SerializableDircetoryName = "Serializable";
             this.PortfolioName = "Portfolios";
@@ -98,11 +98,11 @@ namespace PELVORIO.Entity
 		}
 		public String GetSaveSerializablePath()
 		{
-			return SaveDirectoryPath + "\\" + this.SerializableDircetoryName;
+			return SaveDirectoryPath + Path.DirectorySeparatorChar + this.SerializableDircetoryName;
 		}
 		public String GetSavePortfolioPath()
 		{
-			return SaveDirectoryPath + "\\" + this.PortfolioName;
+			return SaveDirectoryPath + Path.DirectorySeparatorChar + this.PortfolioName;
 		}
 		public string GetPortfolioDirectoryName()
 		{
@@ -114,7 +114,7 @@ namespace PELVORIO.Entity
 		}
 		public String GetSaveItemContentPath()
 		{
-			return this.SaveDirectoryPath + "\\" + this.ItemContentDirectoryName;
+			return this.SaveDirectoryPath + Path.DirectorySeparatorChar + this.ItemContentDirectoryName;
 		}
         internal void SetItemContentDirectoryName(string name)
         {

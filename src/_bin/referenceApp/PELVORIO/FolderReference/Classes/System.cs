@@ -82,7 +82,7 @@ namespace PELVORIO.Entity
 		// Serialization
 		public void SaveSystem()
 		{
-			string path = SavePath.GetSaveSerializablePath() + "\\" + root.GetName();
+			string path = SavePath.GetSaveSerializablePath() + Path.DirectorySeparatorChar + root.GetName();
 			FileStream fs = new FileStream(path, FileMode.Create);
 
 			// serialize the Hashtable to the file
@@ -91,13 +91,13 @@ namespace PELVORIO.Entity
 			fs.Close();
 
 			// serialize the Hashtable to the configuration data file
-			string path_conf = SavePath.GetSaveSerializablePath() + "\\" + nextImageNumberFileName;
+			string path_conf = SavePath.GetSaveSerializablePath() + Path.DirectorySeparatorChar + nextImageNumberFileName;
 			FileStream fs_conf = new FileStream(path_conf, FileMode.Create);
 			bf.Serialize(fs_conf, TreeNodes);
 			fs_conf.Close();
 		
 			// save the portfolio dictionaries
-			string path_portfolio = SavePath.GetSaveSerializablePath() + "\\" + portFolioFilename;
+			string path_portfolio = SavePath.GetSaveSerializablePath() + Path.DirectorySeparatorChar + portFolioFilename;
 			FileStream fs_portfolio = new FileStream(path_portfolio, FileMode.Create);
 			if(portfolioNames != null)
 				bf.Serialize(fs_portfolio, portfolioNames);
@@ -234,7 +234,7 @@ namespace PELVORIO.Entity
                     Directory.CreateDirectory(SystemConfig.Instance().GetSaveSerializablePath());
                 }
 
-				string path = SavePath.GetSaveSerializablePath() + "\\" + root.GetName();
+				string path = SavePath.GetSaveSerializablePath() + Path.DirectorySeparatorChar + root.GetName();
 				FileStream fs = new FileStream(path, FileMode.Open);
 				BinaryFormatter bf = new BinaryFormatter();
 
@@ -242,14 +242,14 @@ namespace PELVORIO.Entity
 				fs.Close();
 
 				// load the configuration data
-				string path_conf = SavePath.GetSaveSerializablePath() + "\\" + nextImageNumberFileName;
+				string path_conf = SavePath.GetSaveSerializablePath() + Path.DirectorySeparatorChar + nextImageNumberFileName;
 				fs = new FileStream(path_conf, FileMode.Open);
 				bf = new BinaryFormatter();
 				TreeNodes = (Hashtable)bf.Deserialize(fs);
 				fs.Close();
 			
 				// load the system names
-				string path_portfolio = SavePath.GetSaveSerializablePath() + "\\" + portFolioFilename;
+				string path_portfolio = SavePath.GetSaveSerializablePath() + Path.DirectorySeparatorChar + portFolioFilename;
 				fs = new FileStream(path_portfolio, FileMode.Open);
 				bf = new BinaryFormatter();
 				portfolioNames = (IDictionary) bf.Deserialize(fs);
@@ -322,5 +322,23 @@ namespace PELVORIO.Entity
 	public class DuplicatedNameException:Exception {
 		public DuplicatedNameException() : base() { }
 		public DuplicatedNameException(String msgs) : base(msgs) { }
+	}
+
+	/// <summary>
+	/// This exception is thrown when a name is empty or 
+	/// holds characters that a name may not hold.
+	/// </summary>
+	public class InvailidNameException:Exception {
+		public InvailidNameException() : base() { }
+		public InvailidNameException(String msgs) : base(msgs) { }
+	}
+
+	/// <summary>
+	/// This exception is thrown when a tree node is asked for 
+	/// what it can't do or hold, or is not found in its path.
+	/// </summary>
+	public class TreeNodeException:Exception {
+		public TreeNodeException() : base() { }
+		public TreeNodeException(String msgs) : base(msgs) { }
 	}
 }

@@ -1,0 +1,65 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using PELVORIO.Entity;
+using Xunit;
+
+namespace PELVORIO.Tests
+{
+	[Collection("System")]
+	public class SystemTests
+	{
+		[Fact]
+		public void NodesAreFoundUnderTheirPathsIgnoringCase()
+		{
+			Entity.System system = Entity.System.Instance();
+			system.AddFolder("System/Category", new Folder("Terms"));
+			system.AddCategory("System/Category/Terms", new Category("Drawing"));
+			system.AddStudent("System/Student", new Student("Bea"));
+
+			Assert.True(system.isFolder("system/STUDENT"));
+			Assert.Equal("Terms", system.GetFolder("SYSTEM/category/terms").GetName());
+			Assert.Equal("Drawing", system.GetCategory("System/Category/Terms/drawing").GetName());
+			Assert.Equal("Bea", system.GetStudent("system/student/BEA").GetName());
+			Assert.False(system.isFolder("System/Student/Bea"));
+		}
+
+		[Fact]
+		public void RenamedCategoryMovesUnlessTheNameIsEmptyOrTaken()
+		{
+			Entity.System system = Entity.System.Instance();
+			system.AddCategory("System/Category", new Category("Sketch"));
+			system.AddCategory("System/Category", new Category("Paint"));
+			Category category = system.GetCategory("System/Category/Sketch");
+
+			category.SetName("System/Category", "Sketches");
+			Assert.Same(category, system.GetCategory("System/Category/Sketches"));
+			Assert.Null(system.GetCategory("System/Category/Sketch"));
+
+			Assert.Throws<InvailidNameException>(() => category.SetName("System/Category", "paint"));
+			Assert.Throws<InvailidNameException>(() => category.SetName("System/Category", ""));
+			Assert.Equal("Sketches", category.GetName());
+			Assert.Same(category, system.GetCategory("System/Category/Sketches"));
+		}
+
+		[Fact]
+		public void SavedSystemIsLoadedByTheNextStart()
+		{
+			Entity.System system = Entity.System.Instance();
+			system.AddCategory("System/Category", new Category("Kept"));
+			system.AddPortfolioName("Kept portfolio");
+
+			system.SaveSystem();
+
+			Assert.Equal("Kept Kept portfolio", WorkingFolder.NextStart(ReadKeptSystem, null));
+		}
+
+		static void ReadKeptSystem()
+		{
+			Entity.System system = Entity.System.Instance();
+			string portfolio = system.GetPortfolioNames().Cast<string>().Single(name => name.StartsWith("Kept"));
+			AppDomain.CurrentDomain.SetData("result", system.GetCategory("System/Category/kept").GetName() + " " + portfolio);
+		}
+	}
+}
