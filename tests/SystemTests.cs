@@ -26,6 +26,22 @@ namespace PELVORIO.Tests
 		}
 
 		[Fact]
+		public void RenamedFolderKeepsWhatItHoldsAndRefusesBadNames()
+		{
+			Entity.System system = Entity.System.Instance();
+			system.AddFolder("System/Category", new Folder("Year1"));
+			system.AddCategory("System/Category/Year1", new Category("Math"));
+			Folder folder = system.GetFolder("System/Category/Year1");
+
+			folder.SetName("System/Category", "Year2");
+
+			Assert.Equal("Math", system.GetCategory("System/Category/Year2/Math").GetName());
+			Assert.Null(system.GetCategory("System/Category/Year1/Math"));
+			Assert.Throws<InvailidNameException>(() => folder.SetName("System/Category", ""));
+			Assert.Throws<InvailidNameException>(() => folder.SetName("System/Category", "Year:3"));
+		}
+
+		[Fact]
 		public void RenamedCategoryMovesUnlessTheNameIsEmptyOrTaken()
 		{
 			Entity.System system = Entity.System.Instance();

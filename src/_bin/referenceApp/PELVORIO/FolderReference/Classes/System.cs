@@ -196,12 +196,24 @@ namespace PELVORIO.Entity
 		internal void RenameFolder(string parentPath, Folder folder, string newName) 
 		{
 			if(null == folder) return;
+			// ignore case
+			parentPath = parentPath.ToLower();
+			string oldPath = parentPath + "/" + folder.GetName().ToLower();
 			
 			// remove the folder name from the Hashtable
 			TreeNodes.Remove(parentPath + "/" + folder.GetName().ToLower());
 				
 			// add the node to the IDictionary using the new name
 			TreeNodes.Add(parentPath  + "/" + newName.ToLower(), folder);
+			
+			// the nodes below the folder move with it to the new path
+			foreach(string path in new ArrayList(TreeNodes.Keys)) {
+				if(path.StartsWith(oldPath + "/")) {
+					object node = TreeNodes[path];
+					TreeNodes.Remove(path);
+					TreeNodes.Add(parentPath + "/" + newName.ToLower() + path.Substring(oldPath.Length), node);
+				}
+			}
 		}// end of method renameFolder
 		
 		internal bool findNode(string path)
