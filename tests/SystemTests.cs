@@ -60,6 +60,21 @@ namespace PELVORIO.Tests
 		}
 
 		[Fact]
+		public void TreeViewLeavesOutThePortfolioFolder()
+		{
+			Entity.System system = Entity.System.Instance();
+			system.AddFolder("System", new Folder("Portfolio"));
+			system.AddFolder("System", new Folder("Archive"));
+			system.AddCategory("System/Archive", new Category("Old"));
+
+			TreeNode root = system.GetTreeViewRoot();
+
+			string[] names = root.Nodes.Cast<TreeNode>().Select(node => node.Text).ToArray();
+			Assert.Equal(new[] { "Category", "Student", "Archive" }, names);
+			Assert.Equal("Old", root.Nodes[2].Nodes[0].Text);
+		}
+
+		[Fact]
 		public void SavedSystemIsLoadedByTheNextStart()
 		{
 			Entity.System system = Entity.System.Instance();

@@ -320,7 +320,7 @@ namespace PELVORIO.Entity
 						Parent.Nodes.Add(childNode);
 
 						Console.Error.WriteLine(childNode.Nodes.ToString());
-						PopulateChildren(Parent.Nodes[i], childPath);
+						PopulateChildren(childNode, childPath);
 					}
 				}
 			} catch(NullReferenceException) {}
