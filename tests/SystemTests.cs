@@ -11,6 +11,16 @@ namespace PELVORIO.Tests
 	public class SystemTests
 	{
 		[Fact]
+		public void StorageStructureIsMadeInTheWorkingFolder()
+		{
+			SystemConfig config = SystemConfig.Instance();
+
+			Assert.True(config.IsStorageStructure(Directory.GetCurrentDirectory()));
+			Assert.True(Directory.Exists(Path.Combine("Data", "Portfolios")));
+			Assert.False(config.IsStorageStructure(Directory.CreateDirectory(Path.GetRandomFileName()).FullName));
+		}
+
+		[Fact]
 		public void NodesAreFoundUnderTheirPathsIgnoringCase()
 		{
 			Entity.System system = Entity.System.Instance();

@@ -63,7 +63,7 @@ namespace PELVORIO.Entity
 			ArrayList subdirnames = new ArrayList();
 			foreach(DirectoryInfo dir in subdirs)
 			{
-				subdirnames.Add(dir.ToString().ToLower());
+				subdirnames.Add(dir.FullName.ToLower());
 			}
 
 			if(subdirnames.Contains(SaveDirectoryPath.ToLower()))
@@ -73,7 +73,7 @@ namespace PELVORIO.Entity
 				ArrayList subsaverootdirnames = new ArrayList();
 				foreach(DirectoryInfo dir in subsaverootdirs)
 				{
-					subsaverootdirnames.Add(dir.ToString().ToLower());
+					subsaverootdirnames.Add(dir.Name.ToLower());
 				}
 				if(subsaverootdirnames.Contains(SerializableDircetoryName.ToLower()) && subsaverootdirnames.Contains(ItemContentDirectoryName.ToLower()))
 					return true;
