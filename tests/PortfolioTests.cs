@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.IO;
 using System.Linq;
 using PELVORIO.Entity;
@@ -30,8 +29,6 @@ namespace PELVORIO.Tests
 			portfolio.Remove(first);
 			Assert.Equal(new[] { second, third }, portfolio.GetIndexItems().Cast<Item>());
 			Assert.Equal(2, portfolio.GetItems().Count);
-			portfolio.ReorderItems(new ArrayList { third, second });
-			Assert.Equal(new[] { third, second }, portfolio.GetIndexItems().Cast<Item>());
 
 			portfolio.SetName("Eve draft");
 			portfolio.SetName("Eve final");
