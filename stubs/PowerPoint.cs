@@ -149,7 +149,7 @@ namespace PowerPoint
 			if (relativeToOriginalSize == MsoTriState.msoTrue && FileName != null)
 			{
 				using (Image picture = Image.FromFile(FileName))
-					Height = picture.Height * 72 / picture.VerticalResolution;
+					Height = picture.Height * 72 / (picture.VerticalResolution > 0 ? picture.VerticalResolution : 96);
 			}
 			Height *= factor;
 		}
@@ -159,7 +159,7 @@ namespace PowerPoint
 			if (relativeToOriginalSize == MsoTriState.msoTrue && FileName != null)
 			{
 				using (Image picture = Image.FromFile(FileName))
-					Width = picture.Width * 72 / picture.HorizontalResolution;
+					Width = picture.Width * 72 / (picture.HorizontalResolution > 0 ? picture.HorizontalResolution : 96);
 			}
 			Width *= factor;
 		}
