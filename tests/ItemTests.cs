@@ -14,6 +14,7 @@ namespace PELVORIO.Tests
 		{
 			Item copied = new Item("copied", WorkingFolder.MakePicture(30, 20));
 			Item saved = new Item("saved", new Bitmap(40, 10));
+			Item given = new Item("given", (object)WorkingFolder.MakePicture(6, 6));
 
 			int number = int.Parse(Path.GetFileNameWithoutExtension(copied.GetContentLink()));
 			Assert.Equal(Path.Combine(SystemConfig.Instance().GetSaveItemContentPath(), number + ".jpg"), copied.GetContentLink());
@@ -22,7 +23,10 @@ namespace PELVORIO.Tests
 				Assert.Equal(new Size(30, 20), content.Size);
 			using (Image content = (Image)saved.GetContent())
 				Assert.Equal(new Size(40, 10), content.Size);
-			Assert.Equal(number + 2 + ".jpg", Path.GetFileName(WorkingFolder.NextStart(MakeItem, WorkingFolder.MakePicture(5, 5))));
+			using (Image content = (Image)given.GetContent())
+				Assert.Equal(new Size(6, 6), content.Size);
+			Assert.Equal(new[] { "copied", "saved", "given" }, new[] { copied.GetName(), saved.GetName(), given.GetName() });
+			Assert.Equal(number + 3 + ".jpg", Path.GetFileName(WorkingFolder.NextStart(MakeItem, WorkingFolder.MakePicture(5, 5))));
 		}
 
 		static void MakeItem()
@@ -53,7 +57,7 @@ namespace PELVORIO.Tests
 		[Fact]
 		public void UnnamedOrDuplicateItemsAreRefused()
 		{
-			Item item = new Item("work", WorkingFolder.MakePicture(8, 8));
+			Item item = new Item("Work", WorkingFolder.MakePicture(8, 8));
 			Item unnamed = new Item("", (object)item.GetContentLink());
 			Category category = new Category("Prints");
 			Student student = new Student("Dan");

@@ -27,7 +27,7 @@ namespace PELVORIO.Entity
             {
                 throw new InvailidNameException("Cannot add an item without a name to a Category");
             }
-            if (!Items.ContainsKey(item.GetName().ToLower()))
+            if (!Items.ContainsKey(item.GetName()))
 			{
 				Items.Add(item.GetName(),item);
 				item.SetCategory(this);

@@ -70,8 +70,7 @@ namespace PELVORIO.Entity
 			string dirname = SystemConfig.Instance().GetSaveItemContentPath()+Path.DirectorySeparatorChar;
 			string num = PELVORIO.Entity.System.Instance().getNumberImages().ToString();
 			
-			Name = num;
-			ContentLink = dirname + Name + extension;
+			ContentLink = dirname + num + extension;
 			PELVORIO.Entity.System.Instance().incrementNumberImages();
 		}
 
@@ -80,7 +79,13 @@ namespace PELVORIO.Entity
 			return ContentLink;
 		}
 		public void SetContent(string fileLink)
-		{}
+		{
+			if(GetContentLink() == null)
+			{
+				this.SetContentLink(".jpg");
+				File.Copy(fileLink, this.ContentLink);
+			}
+		}
 		public void SetContent(Object content)
 		{
 			if(content is Image || content is Bitmap) //content is Image or Bitmap
@@ -145,10 +150,12 @@ namespace PELVORIO.Entity
 					this.Name = name;
 				}
 				TimeCreated = DateTime.Now;
-				SetContent(content);
+				this.Name = name;
+				SetContent((string)content);
 			}
 			else if (content is Image || content is Bitmap) //Image Content
 			{
+				Name = name;
 				SetContentLink(".jpg");
 				Console.Error.WriteLine(GetContentLink());
 				SetContent(content);

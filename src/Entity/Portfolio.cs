@@ -35,7 +35,7 @@ namespace PELVORIO.Entity
 		public Portfolio(IDictionary<string,Item> items)
 		{
 			Items = new Dictionary<string,Item>(items);
-			IndexItems = new ArrayList();
+			IndexItems = new ArrayList((ICollection)Items.Values);
 		}
 
 		public Portfolio(ICollection items)
@@ -44,7 +44,7 @@ namespace PELVORIO.Entity
 			IndexItems = new ArrayList();
 			foreach (Item item in items)
 			{
-				Items.Add(item.GetName(),item);
+				Items.Add(item.GetName().ToLower(),item);
 				IndexItems.Add(item);
 			}
 		}
@@ -55,7 +55,7 @@ namespace PELVORIO.Entity
 			IndexItems = new ArrayList();
 			foreach (Item item in coll)
 			{
-				Items.Add(item.GetName(),item);
+				Items.Add(item.GetName().ToLower(),item);
 				IndexItems.Add(item);
 			}
 		}
@@ -87,8 +87,8 @@ namespace PELVORIO.Entity
 			{
 				throw new InvalidOperationException("No such an Item is stored in the portfolio");
 			}
+			IndexItems.Remove(Items[item.GetName().ToLower()]);
 			Items.Remove(item.GetName().ToLower());
-			IndexItems.Remove(item);
 		}
 		public void ReorderItems(ArrayList items)
 		{
@@ -111,6 +111,12 @@ namespace PELVORIO.Entity
 			catch (DuplicatedNameException e)
 			{
 				throw e;
+			}
+			finally
+			{
+				// a rename that did not take gives the old name back
+				if (this.FileName != null && this.FileName != newName)
+					s.AddPortfolioName(this.FileName);
 			}
 		}
 
@@ -236,6 +242,7 @@ namespace PELVORIO.Entity
 				FileStream fileStream = new FileStream(file, FileMode.Open);
 				global::System.Runtime.Serialization.Formatters.Binary.BinaryFormatter reader = new global::System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
 				this.Items = (Dictionary<string,Item>) reader.Deserialize(fileStream);
+				this.IndexItems = new ArrayList((ICollection)this.Items.Values);
 				fileStream.Close();
 			}
 			catch (FileNotFoundException e)
