@@ -31,7 +31,7 @@ namespace PELVORIO.Entity
 			Items = new Dictionary<string,Item>();
 			IndexItems = new ArrayList();
 		}
-		#region Constructors 1
+		#region Constructors
 		public Portfolio(IDictionary<string,Item> items)
 		{
 			Items = new Dictionary<string,Item>(items);
