@@ -169,14 +169,14 @@ namespace PELVORIO.Entity
 
 				shape.ScaleHeight(1, Office.MsoTriState.msoTrue, Office.MsoScaleFrom.msoScaleFromMiddle);
 				shape.ScaleWidth(1, Office.MsoTriState.msoTrue, Office.MsoScaleFrom.msoScaleFromMiddle);
-				if (((float)3) * shape.Width > (float)4 * shape.Height)
+				if (3 * shape.Width > 4 * shape.Height)
 				{
-					shape.Width = (float)(pre.PageSetup.SlideWidth);
+					shape.Width = pre.PageSetup.SlideWidth;
 					shape.Top = (float)(.5 * (pre.PageSetup.SlideHeight - shape.Height));
 				}
 				else
 				{
-					shape.Height = (float)(pre.PageSetup.SlideHeight);
+					shape.Height = pre.PageSetup.SlideHeight;
 					shape.Left = (float)(.5 * (pre.PageSetup.SlideWidth - shape.Width));
 				}
 				shape.Height = (float)(shape.Height * .8);
