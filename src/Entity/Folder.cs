@@ -47,8 +47,6 @@ namespace PELVORIO.Entity
         public void SetName(string parentPath, string newName)
         {
             System s = System.Instance();
-            string oldPath = parentPath + "/" + this.name;
-            string newPath = parentPath + "/" + newName;
             if (newName == null || newName.Equals(""))
             {
                 throw new InvailidNameException("Empty names are not valid");

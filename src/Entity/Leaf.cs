@@ -34,7 +34,6 @@ namespace PELVORIO.Entity
         {
             System s = System.Instance();
             string oldPath = parentPath + "/" + this.name;
-            string newPath = parentPath + "/" + givenName;
             string oldName = this.name;
             PELVORIOTreeNode removedLeaf;
             if (givenName is string && !givenName.Equals(""))

@@ -217,7 +217,6 @@ namespace PELVORIO.Entity
 		public void Save(String filename)
 		{
 			System s = System.Instance();
-			string defaultpath = global::System.Environment.GetFolderPath(global::System.Environment.SpecialFolder.Personal);
 			try
 			{
 				s.AddPortfolioName(filename);
@@ -237,7 +236,6 @@ namespace PELVORIO.Entity
 		{
 			try
 			{
-				string path = global::System.Environment.GetFolderPath(global::System.Environment.SpecialFolder.Personal);
 				string file = SystemConfig.Instance().GetSaveDirectoryPath() + Path.DirectorySeparatorChar + SystemConfig.Instance().GetPortfolioDirectoryName() + Path.DirectorySeparatorChar + filename;
 				FileStream fileStream = new FileStream(file, FileMode.Open);
 				global::System.Runtime.Serialization.Formatters.Binary.BinaryFormatter reader = new global::System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
