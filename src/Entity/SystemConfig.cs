@@ -16,15 +16,15 @@ namespace PELVORIO.Entity
         private string SerializableDircetoryName;
         //Highest level of directory name
         private string SaveDirectoryPath;
-        //Portfolio files are saved in this name
-        private string PortfolioName;
+        //Portfolio files are saved in this folder
+        private string PortfolioDirectoryName;
 
         private SystemConfig()
         {
             this.SaveDirectoryPath = Path.Combine(Directory.GetCurrentDirectory(), "Data");
             this.ItemContentDirectoryName = "Images";
             this.SerializableDircetoryName = "Serializable";
-            this.PortfolioName = "Portfolios";
+            this.PortfolioDirectoryName = "Portfolios";
         }
         /**** VERY IMPORTANT
          * 
@@ -102,15 +102,15 @@ namespace PELVORIO.Entity
 		}
 		public String GetSavePortfolioPath()
 		{
-			return SaveDirectoryPath + Path.DirectorySeparatorChar + this.PortfolioName;
+			return SaveDirectoryPath + Path.DirectorySeparatorChar + this.PortfolioDirectoryName;
 		}
 		public string GetPortfolioDirectoryName()
 		{
-			return this.PortfolioName;
+			return this.PortfolioDirectoryName;
 		}
 		public void SetPortfolioDirectoryName(string name)
 		{
-			this.PortfolioName = name;
+			this.PortfolioDirectoryName = name;
 		}
 		public String GetSaveItemContentPath()
 		{
